@@ -5,6 +5,7 @@ using Resto.Front.Api.Data.View;
 using Resto.Front.Api.UI;
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -105,8 +106,9 @@ public partial class GuestBandInfo : Window
                 case CardInputDialogResult cardResult:
                 {
                     var input = cardResult.Track2;
+                    var pin = File.ReadAllText(Path.Combine(PluginContext.Integration.GetDataStorageDirectoryPath(), "Pin.txt")).Trim();
                     var existedClient = PluginContext.Operations
-                        .SearchClients(PluginContext.Operations.AuthenticateByPin("YOUR_PIN"), input, SearchType.ByPhone,
+                        .SearchClients(PluginContext.Operations.AuthenticateByPin(pin), input, SearchType.ByPhone,
                             ClientFields.Phone)
                         .FirstOrDefault();
 
