@@ -16,18 +16,17 @@ public class VisitControlPlugin : IFrontPlugin
 
     public VisitControlPlugin()
     {
-        var d = new CompositeDisposable();
-        d.Add(PluginContext.Operations.AddButtonToOrderEditScreen($"{PluginName}: Добавить гостя", BandHandler.OrderEditButtonCallback));
-        d.Add(PluginContext.Operations.AddButtonToPluginsMenu($"{PluginName}:Найти родителей",
+        _subscriptions = new CompositeDisposable();
+        _subscriptions.Add(PluginContext.Operations.AddButtonToOrderEditScreen($"{PluginName}: Добавить гостя", BandHandler.OrderEditButtonCallback));
+        _subscriptions.Add(PluginContext.Operations.AddButtonToPluginsMenu($"{PluginName}:Найти родителей",
             BandHandler.SearchParentsCallback));
-        d.Add(PluginContext.Operations.AddButtonToPluginsMenu($"{PluginName}:Замена браслета",
+        _subscriptions.Add(PluginContext.Operations.AddButtonToPluginsMenu($"{PluginName}:Замена браслета",
             BandHandler.ChangeBandCallback));
         
-        d.Add(PluginContext.Notifications.CafeSessionClosing.Subscribe(tuple => {
+        _subscriptions.Add(PluginContext.Notifications.CafeSessionClosing.Subscribe(tuple => {
             BandHandler.BandsCache.RemoveAll();
             PluginContext.Log.Info("All items from database was removed, because cafe session closed!");
         }));
-        _subscriptions = d;
         
         PluginContext.Operations.AddNotificationMessage(
             $"{PluginName} started successfully",
