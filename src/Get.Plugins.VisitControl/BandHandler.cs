@@ -20,7 +20,7 @@ public class BandHandler
 {
     private static readonly DataBase _bandDb;
 
-    public static GuestBandInfo? GuestBandInfoWindow { get; private set; } = null!;
+    public static GuestBandInfo? GuestBandInfoWindow { get; private set; }
     public static LiteDatabaseCollection<GuestBand> BandsCache { get; private set; }
 
     static BandHandler()

@@ -38,7 +38,7 @@ public class VisitControlPlugin : IFrontPlugin
     {
         do
         {
-            _subscriptions?.Dispose();
-        } while (!_subscriptions!.IsDisposed);
+            _subscriptions.Dispose();
+        } while (!_subscriptions.IsDisposed);
     }
 }

@@ -17,7 +17,7 @@ namespace Get.Plugins.VisitControl.Wpf;
 public partial class GuestBandInfo : Window
 {
     private readonly ObservableCollection<string> _addedBandsList = new ObservableCollection<string>();
-    private IViewManager? _viewManager = null;
+    private IViewManager? _viewManager;
 
     public GuestBandInfo(IViewManager? viewManager)
     {
